@@ -1,0 +1,51 @@
+using System.IO;
+using System.Windows.Forms;
+
+namespace install_test_lib
+{
+    /// <summary>
+    /// Copies a folder tree; despite the name, the source is left in place.
+    /// </summary>
+    class filesExec
+    {
+        public static void cutFolder(string old_path, string new_path)
+        {
+            try
+            {
+                // CreateDirectory also makes missing parents, so a deep new_path works.
+                if (!Directory.Exists(new_path))
+                {
+                    Directory.CreateDirectory(new_path);
+                }
+
+                string[] source_dirs = Directory.GetDirectories(old_path);
+                string[] source_files = Directory.GetFiles(old_path);
+                if (source_files.Length > 0)
+                {
+                    for (int i = 0; i < source_files.Length; i++)
+                    {
+                        // File.Copy does not overwrite, so an existing target file throws and the
+                        // empty catch silently ends the whole copy.
+                        File.Copy(old_path+"\\" +Path.GetFileName(source_files[i]), new_path+"\\" + Path.GetFileName(source_files[i]));                        
+                    }
+                }
+                if (source_dirs.Length > 0)
+                {
+                    for (int i = 0; i < source_dirs.Length; i++)
+                    {
+                        string[] new_dirs = Directory.GetDirectories(old_path + "\\" + Path.GetFileName(source_dirs[i]));
+                        // Recurses per subfolder, so nested folders keep the same relative layout.
+                        cutFolder(old_path + "\\" + Path.GetFileName(source_dirs[i]), new_path+"\\" + Path.GetFileName(source_dirs[i]));
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        public filesExec()
+        {
+        }
+    }
+}
