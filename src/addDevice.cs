@@ -75,7 +75,7 @@ namespace install_test_lib
                 // C:\Windows\System32\InfDefaultInstall.exe.
                 pro_exte.StartInfo.FileName = path_sys32 + "\\System32\\InfDefaultInstall.exe";
                 // Quotes are added so that a path with spaces stays one argument.
-                pro_exte.StartInfo.Arguments = "\"" + inf_path + "\"";
+                pro_exte.StartInfo.Arguments = "\"" + path_inf + "\"";
                 pro_exte.Start();
                 pro_exte.WaitForExit();
                 if (pro_exte.ExitCode != 0)
@@ -89,7 +89,7 @@ namespace install_test_lib
         public static bool installINF2(string path_inf)
         {
             int size = 0;
-            bool flag = false;
+            bool flag = addDevice.SetupCopyOEMInf(path_inf, null, 1, 0, null, 0, ref size, null);
             if (!flag)
             {
                 int nError = Marshal.GetLastWin32Error();
