@@ -24,18 +24,17 @@ namespace install_test_lib
                 {
                     for (int i = 0; i < source_files.Length; i++)
                     {
-                        // File.Copy does not overwrite, so an existing target file throws and the
-                        // empty catch silently ends the whole copy.
-                        File.Copy(old_path+"\\" +Path.GetFileName(source_files[i]), new_path+"\\" + Path.GetFileName(source_files[i]));                        
+                        // File.Copy overwrites, so an existing target file is replaced and the copy goes on.
+                        File.Copy(Path.Combine(old_path, Path.GetFileName(source_files[i])), Path.Combine(new_path, Path.GetFileName(source_files[i])), true);                        
                     }
                 }
                 if (source_dirs.Length > 0)
                 {
                     for (int i = 0; i < source_dirs.Length; i++)
                     {
-                        string[] new_dirs = Directory.GetDirectories(old_path + "\\" + Path.GetFileName(source_dirs[i]));
+                        string[] new_dirs = Directory.GetDirectories(Path.Combine(old_path, Path.GetFileName(source_dirs[i])));
                         // Recurses per subfolder, so nested folders keep the same relative layout.
-                        cutFolder(old_path + "\\" + Path.GetFileName(source_dirs[i]), new_path+"\\" + Path.GetFileName(source_dirs[i]));
+                        cutFolder(Path.Combine(old_path, Path.GetFileName(source_dirs[i])), Path.Combine(new_path, Path.GetFileName(source_dirs[i])));
                     }
                 }
             }
