@@ -18,7 +18,7 @@ namespace install_test_lib
                 null, new[] { typeof(IDictionary) }, null).Invoke(inst, new object[] { state });
         }
 
-        static void installAndCommit(string mark, bool markBeforeCommit)
+        static void installAndCommit(string mark)
         {
             var inst = new Installer1();
             var state = new Hashtable();
@@ -26,7 +26,7 @@ namespace install_test_lib
             call(inst, "Install", state);
             call(inst, "OnAfterInstall", state);
             call(inst, "OnCommitting", state);
-            Assert.Equal(markBeforeCommit, File.Exists(mark));
+            Assert.False(File.Exists(mark));
             call(inst, "Commit", state);
             call(inst, "OnCommitted", state);
         }
@@ -49,12 +49,12 @@ namespace install_test_lib
             string mark = Path.Combine(dir, "mark");
             Installer1.exe_p = script;
 
-            installAndCommit(mark, false);
+            installAndCommit(mark);
             Assert.False(File.Exists(mark));
 
             File.WriteAllText(script, "#!/bin/sh\ntouch '" + mark + "'\n");
             Process.Start("chmod", "+x " + script).WaitForExit();
-            installAndCommit(mark, false);
+            installAndCommit(mark);
             Assert.True(waitFor(mark));
         }
     }
