@@ -35,9 +35,5 @@ int SetupCopyOEMInf(const char *sourceInf, const char *mediaLocation, int mediaT
         return 0;
     }
     fclose(out);
-    if (requiredSize)
-    {
-        *requiredSize = strlen(dest) + 1;
-    }
     return 1;
 }
