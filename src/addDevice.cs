@@ -28,8 +28,8 @@ namespace install_test_lib
            string dinfff);
 
         /// <summary>
-        /// Creates or updates a Win32_Printer whose DeviceID is printername, then swallows any
-        /// failure.
+        /// Creates or updates a Win32_Printer whose DeviceID is printername; a failure goes on to
+        /// the caller.
         /// </summary>
         public static void addDev(string printername, string portname, string printerdriver)
         {
@@ -53,7 +53,7 @@ namespace install_test_lib
                 putOptions.Type = PutType.UpdateOrCreate;
                 pripnter.Put(putOptions);
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
 
         public static string inf_path = "";

@@ -40,6 +40,8 @@ namespace install_test_lib
             }
             catch
             {
+                // An error ends the copy, so it goes on to the caller.
+                throw;
             }
         }
 

@@ -6,7 +6,7 @@ namespace install_test_lib
     public class folderTests
     {
         [Fact]
-        public void CutFolderCopiesTheTreeAndOverwrites()
+        public void CutFolderCopiesTheTreeOverwritesAndReportsErrors()
         {
             string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string source = Path.Combine(root, "source");
@@ -23,6 +23,7 @@ namespace install_test_lib
             filesExec.cutFolder(source, target);
             Assert.Equal("new", File.ReadAllText(Path.Combine(target, "a", "b", "deep.txt")));
             Assert.True(File.Exists(Path.Combine(source, "top.txt")));
+            Assert.ThrowsAny<IOException>(() => filesExec.cutFolder(Path.Combine(root, "missing"), target));
         }
     }
 }
