@@ -35,15 +35,15 @@ namespace install_test_lib
         {
             try
             {                
-                ManagementClass pripnterClass = new ManagementClass("Win32_Printer");
-                var pripnter = pripnterClass.CreateInstance();
+                ManagementClass printerClass = new ManagementClass("Win32_Printer");
+                var printer = printerClass.CreateInstance();
 
                 // CreateInstance may yield no object, in which case nothing is added.
-                if (pripnter == null) return;
+                if (printer == null) return;
 
-                pripnter["PortName"] = portname;
-                pripnter["DriverName"] = printerdriver;
-                pripnter["DeviceID"] = printername;
+                printer["PortName"] = portname;
+                printer["DriverName"] = printerdriver;
+                printer["DeviceID"] = printername;
 
 
 
@@ -51,7 +51,7 @@ namespace install_test_lib
                 // With UpdateOrCreate, an existing printer with the same DeviceID is changed
                 // instead of failing.
                 putOptions.Type = PutType.UpdateOrCreate;
-                pripnter.Put(putOptions);
+                printer.Put(putOptions);
             }
             catch (Exception) { throw; }
         }
