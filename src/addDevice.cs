@@ -18,14 +18,14 @@ namespace install_test_lib
 
         [DllImport("setupapi.dll", SetLastError = true)]
         public static extern bool SetupCopyOEMInf(
-           string sinfile,
-           string oems,
-           int oemsmt,
-           int copystyle,
-           string destinf,
-           int difn,
-           ref int rsize,
-           string dinfff);
+           string sourceInfFileName,
+           string oemSourceMediaLocation,
+           int oemSourceMediaType,
+           int copyStyle,
+           string destinationInfFileName,
+           int destinationInfFileNameSize,
+           ref int requiredSize,
+           string destinationInfFileNameComponent);
 
         /// <summary>
         /// Creates or updates a Win32_Printer whose DeviceID is printername; a failure goes on to

@@ -34,9 +34,9 @@ namespace install_test_lib
         CharSet = CharSet.Ansi, ExactSpelling = true,
         CallingConvention = CallingConvention.StdCall)]
        public static extern int EnumPortsA(
-         string na, 
-         int lev, 
-         IntPtr lports, 
+         string name, 
+         int level, 
+         IntPtr ports, 
          int cbbuf, 
          ref int pcbneeded, 
          ref int pcreturned);
