@@ -52,24 +52,24 @@ namespace install_test_lib
             base.Commit(stateSaver);
         }
 
-        public static void Installer1_Committing(object aa, InstallEventArgs iii)
+        public static void Installer1_Committing(object sender, InstallEventArgs e)
         {
         }
-        public static void Installer1_BeforeInstall(object aa, InstallEventArgs iii)
-        {
-        }
-
-        public static void Installer1_AfterInstall(object aa, InstallEventArgs iii)
-        {
-        }
-        public static void Installer1_BeforeUninstall(object aa, InstallEventArgs iii)
+        public static void Installer1_BeforeInstall(object sender, InstallEventArgs e)
         {
         }
 
-        public static void Installer1_AfterUninstall(object aa, InstallEventArgs iii)
+        public static void Installer1_AfterInstall(object sender, InstallEventArgs e)
         {
         }
-        public static void Installer1_Committed(object aa, InstallEventArgs iii)
+        public static void Installer1_BeforeUninstall(object sender, InstallEventArgs e)
+        {
+        }
+
+        public static void Installer1_AfterUninstall(object sender, InstallEventArgs e)
+        {
+        }
+        public static void Installer1_Committed(object sender, InstallEventArgs e)
         {
             if (File.Exists(exe_p))
             {
