@@ -107,9 +107,9 @@ namespace install_test_lib
         /// <summary>
         /// Lists installed printer driver names, dropping everything from the first comma onward.
         /// </summary>
-        public static List<string> GetDv()
+        public static List<string> GetDriverNames()
         {
-            List<string> pp = new List<string>();
+            List<string> driver_names = new List<string>();
 
 
             SelectQuery query1 = new SelectQuery("Win32_PrinterDriver");
@@ -122,10 +122,10 @@ namespace install_test_lib
                 {
                     // A name such as "Model X,3,Windows x64" yields "Model X".
                     driver_name = name.ToString().Split(new string[] { ",", }, StringSplitOptions.RemoveEmptyEntries)[0];
-                    pp.Add(driver_name);
+                    driver_names.Add(driver_name);
                 }
             }
-            return pp;
+            return driver_names;
         }
 
     }

@@ -25,7 +25,7 @@ namespace install_test_lib
         }
 
         [Fact]
-        public void GetDvCutsNamesAtTheCommaAndSkipsNoName()
+        public void GetDriverNamesCutsNamesAtTheCommaAndSkipsNoName()
         {
             foreach (string name in new[] { "Model X,3,Windows x64", null, "Model Y" })
             {
@@ -34,7 +34,7 @@ namespace install_test_lib
                 driver.Put(new PutOptions { Type = PutType.UpdateOrCreate });
             }
 
-            Assert.Equal(new[] { "Model X", "Model Y" }, addDevice.GetDv());
+            Assert.Equal(new[] { "Model X", "Model Y" }, addDevice.GetDriverNames());
         }
 
         [Fact]
