@@ -4,11 +4,11 @@ using System.Windows.Forms;
 namespace install_test_lib
 {
     /// <summary>
-    /// Copies a folder tree; despite the name, the source is left in place.
+    /// Copies a folder tree, leaving the source in place.
     /// </summary>
     class filesExec
     {
-        public static void cutFolder(string old_path, string new_path)
+        public static void copyFolder(string old_path, string new_path)
         {
             try
             {
@@ -34,7 +34,7 @@ namespace install_test_lib
                     {
                         string[] new_dirs = Directory.GetDirectories(Path.Combine(old_path, Path.GetFileName(source_dirs[i])));
                         // Recurses per subfolder, so nested folders keep the same relative layout.
-                        cutFolder(Path.Combine(old_path, Path.GetFileName(source_dirs[i])), Path.Combine(new_path, Path.GetFileName(source_dirs[i])));
+                        copyFolder(Path.Combine(old_path, Path.GetFileName(source_dirs[i])), Path.Combine(new_path, Path.GetFileName(source_dirs[i])));
                     }
                 }
             }
