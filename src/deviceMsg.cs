@@ -47,7 +47,6 @@ namespace install_test_lib
        public static List<string> GetPortNames()
         {
          int plen = 0;
-         int plen2 = 0;
          int cnt = 0;
          IntPtr ptr = IntPtr.Zero;
          IntPtr ptr2 = IntPtr.Zero;
@@ -59,7 +58,7 @@ namespace install_test_lib
          try
          {
             // One extra byte is allocated beyond the reported size.
-            ptr = Marshal.AllocHGlobal(Convert.ToInt32(plen + 1));
+            ptr = Marshal.AllocHGlobal(plen + 1);
             bret = EnumPortsA("", 2, ptr, plen, ref plen, ref cnt);
             if (bret != 0)
             {

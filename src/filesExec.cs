@@ -32,7 +32,6 @@ namespace install_test_lib
                 {
                     for (int i = 0; i < source_dirs.Length; i++)
                     {
-                        string[] new_dirs = Directory.GetDirectories(Path.Combine(old_path, Path.GetFileName(source_dirs[i])));
                         // Recurses per subfolder, so nested folders keep the same relative layout.
                         copyFolder(Path.Combine(old_path, Path.GetFileName(source_dirs[i])), Path.Combine(new_path, Path.GetFileName(source_dirs[i])));
                     }
